@@ -384,9 +384,9 @@ namespace ChiroIntakeHelpers
                 }
 
                 // initial height
-                RectForSection.Height = pdf.MeasureString(key, font, TitleRect.Width, sf3).Height;
-                // The row height is the taller of the key measured at the title-cell width and the
-                // value measured at the value width less 8. The 8 matches the 4-point inset on
+                RectForSection.Height = pdf.MeasureString(key, font, (TitleRect.Width - 8), sf3).Height;
+                // The row height is the taller of the key and the value, each measured at its
+                // cell's width less 8. The 8 matches the 4-point inset on
                 // each side used when drawing. For example, a one-line key about 12 points high
                 // beside a three-line value about 36 points high gives a 36-point row. Both cells
                 // get that height so their borders line up.
