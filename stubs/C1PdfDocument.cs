@@ -127,6 +127,7 @@ namespace C1.C1Pdf
         {
             text = text ?? "";
             XFont xfont = ToXFont(font);
+            XBrush xbrush = ToXBrush(brush);
             double lineHeight = xfont.GetHeight();
             List<int[]> lines = Wrap(text, xfont, rc.Width);
             int fit = Math.Min(lines.Count, (int)((rc.Height + 0.01) / lineHeight));
@@ -136,7 +137,7 @@ namespace C1.C1Pdf
             {
                 string line = Expand(text, lines[i][0], lines[i][1]);
                 double x = rc.X + (rc.Width - Page.MeasureString(line, xfont).Width) * (int)format.Alignment / 2;
-                Page.DrawString(line, xfont, ToXBrush(brush), x, y + i * lineHeight, XStringFormats.TopLeft);
+                Page.DrawString(line, xfont, xbrush, x, y + i * lineHeight, XStringFormats.TopLeft);
             }
             return fit < lines.Count ? lines[fit][0] : text.Length;
         }
