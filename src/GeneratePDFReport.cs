@@ -364,7 +364,7 @@ namespace ChiroIntakeHelpers
             foreach (var item in SectionContent)
             {
                 key = item.Key.ToString();
-                // LoadDictionaries appends "skip1" to "skip6" to complaint text to keep
+                // LoadDictionaries appends "skip1" to "skip6" to complaint titles to keep
                 // continuation keys unique. Any key containing "skip" gets a blank title cell, so
                 // those lines read as part of the row above. Any other key that happens to contain
                 // "skip" is blanked the same way.
@@ -564,13 +564,17 @@ namespace ChiroIntakeHelpers
 
             if(CardFront != null)
             {
-                Image CardFrontImage = Base64ToImage(CardFront);
-                pdf.DrawImage(CardFrontImage, rcFront, ContentAlignment.MiddleCenter, ImageSizeModeEnum.Scale);
+                using (Image CardFrontImage = Base64ToImage(CardFront))
+                {
+                    pdf.DrawImage(CardFrontImage, rcFront, ContentAlignment.MiddleCenter, ImageSizeModeEnum.Scale);
+                }
             }
             if(CardBack != null)
             {
-                Image CardBackImage = Base64ToImage(CardBack);
-                pdf.DrawImage(CardBackImage, rcBack, ContentAlignment.MiddleCenter, ImageSizeModeEnum.Scale);
+                using (Image CardBackImage = Base64ToImage(CardBack))
+                {
+                    pdf.DrawImage(CardBackImage, rcBack, ContentAlignment.MiddleCenter, ImageSizeModeEnum.Scale);
+                }
             }
 
 
@@ -627,8 +631,10 @@ namespace ChiroIntakeHelpers
                         rcFront.Width = rc.Width;
                         rcFront.Height = 200;
                     }
-                    Image imAppBody = Base64ToImage(BodyImageBase64);
-                    pdf.DrawImage(imAppBody, rcFront, ContentAlignment.MiddleCenter, ImageSizeModeEnum.Scale);
+                    using (Image imAppBody = Base64ToImage(BodyImageBase64))
+                    {
+                        pdf.DrawImage(imAppBody, rcFront, ContentAlignment.MiddleCenter, ImageSizeModeEnum.Scale);
+                    }
                 }
                 rc.Offset(0, rcFront.Height);
             }
@@ -854,7 +860,8 @@ namespace ChiroIntakeHelpers
                             }
                             if (DTO.Accident.MedicalCareTimeOther != null)
                             {
-                                MotorVehicleData.Add("Time Of Care", DTO.Accident.MedicalCareTimeOther + " days later");
+                                // A number of days, when given, takes the place of the choice above.
+                                MotorVehicleData["Time Of Care"] = DTO.Accident.MedicalCareTimeOther + " days later";
                             }
 
                             if (DTO.Accident.Transported != null)
@@ -1000,12 +1007,12 @@ namespace ChiroIntakeHelpers
                         }
                         if (data != "")
                         {
-                            // The continuation key is the complaint text plus "skip1", then
+                            // The continuation key is the complaint's title plus "skip1", then
                             // "skip2" to "skip6" below. The suffix keeps each key distinct within
                             // one complaint and tells RenderTableRow to blank the title cell. For
                             // "Neck pain" with the triggers "sitting" and "driving", this adds the
                             // key "Neck painskip1" with the value "Worse When: sitting, driving".
-                            ComplaintsData.Add(compObj.ComplaintText + "skip1", "Worse When: " + data);
+                            ComplaintsData.Add(compText + "skip1", "Worse When: " + data);
                         }
                     }
                     if (compObj.PallativeText != null)
@@ -1024,7 +1031,7 @@ namespace ChiroIntakeHelpers
                         }
                         if (data != "")
                         {
-                            ComplaintsData.Add(compObj.ComplaintText + "skip2", "Better When: " + data);
+                            ComplaintsData.Add(compText + "skip2", "Better When: " + data);
                         }
                     }
                     if (compObj.RadiatingText != null)
@@ -1043,7 +1050,7 @@ namespace ChiroIntakeHelpers
                         }
                         if (data != "")
                         {
-                            ComplaintsData.Add(compObj.ComplaintText + "skip3", "Radiating To: " + data);
+                            ComplaintsData.Add(compText + "skip3", "Radiating To: " + data);
                         }
                     }
                     if (compObj.QualityText != null)
@@ -1062,7 +1069,7 @@ namespace ChiroIntakeHelpers
                         }
                         if (data != "")
                         {
-                            ComplaintsData.Add(compObj.ComplaintText + "skip4", "Quality: " + data);
+                            ComplaintsData.Add(compText + "skip4", "Quality: " + data);
                         }
                     }
                     if (compObj.TimingText != null)
@@ -1081,7 +1088,7 @@ namespace ChiroIntakeHelpers
                         }
                         if (data != "")
                         {
-                            ComplaintsData.Add(compObj.ComplaintText + "skip5", "Timing: " + data);
+                            ComplaintsData.Add(compText + "skip5", "Timing: " + data);
                         }
                     }
                     if (compObj.SideEffectsText != null)
@@ -1100,7 +1107,7 @@ namespace ChiroIntakeHelpers
                         }
                         if (data != "")
                         {
-                            ComplaintsData.Add(compObj.ComplaintText + "skip6", "Additional Effects: " + data);
+                            ComplaintsData.Add(compText + "skip6", "Additional Effects: " + data);
                         }
                     }
                 }
@@ -2102,9 +2109,9 @@ namespace ChiroIntakeHelpers
                     bFirst = false;
                 }
             }
-            // After the loop the last run is still pending and is flushed here. When
-            // SectionContent is empty, interim stays null and no row is drawn.
-            if (interim != null)
+            // After the loop the last run is still pending and is flushed here. When no entry
+            // had a value, bFirst stays true and no row is drawn.
+            if (bFirst == false)
             {
                 functionalTable.Add(preType, data);
                 rc = RenderTableRow(tableFont, font, rcPage, rc, functionalTable, SectionHeader, true);

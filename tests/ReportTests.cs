@@ -111,12 +111,12 @@ namespace ChiroIntakeHelpers.Tests
         {
             SubmitDataDTO dto = Patient();
             dto.Accident = new Accident { LocationVehicle = "Driver", ImpactWith = "Vehicle", HitVechileType = "Truck", HitVechileSize = "Large", ImpactPart = new List<string> { "Head", "Neck" },
-                MedicalCare = "Yes", WentTo = "HospitalER ", AdmittedtoHospitalOther = "2", Symtoms = new List<string> { "Dizziness" } };
+                MedicalCare = "Yes", MedicalCareTime = "Other", MedicalCareTimeOther = "3", WentTo = "HospitalER ", AdmittedtoHospitalOther = "2", Symtoms = new List<string> { "Dizziness" } };
             Assert.DoesNotContain("Motor Vehicle Accident", Report(dto));
 
             dto.Accident.AccidentDate = "12/02/2026";
             InOrder(Report(dto), "Motor Vehicle Accident", "Accident Date 12/02/2026", "Location Driver", "Impact With Large Truck", "Body Parts Impacted Head, Neck",
-                "Medical Care Received Yes", "Went To HospitalER", "Admitted To ER Yes", "Days Spent in Hospital 2", "Symptoms Occuring After The Dizziness\nAccident");
+                "Medical Care Received Yes", "Time Of Care 3 days later", "Went To HospitalER", "Admitted To ER Yes", "Days Spent in Hospital 2", "Symptoms Occuring After The Dizziness\nAccident");
         }
 
         [Fact]
@@ -127,11 +127,12 @@ namespace ChiroIntakeHelpers.Tests
             {
                 new Complaint { ComplaintText = "Neck pain", Location = "Left", StartedOn = "12/02", SeverityText = "Severe",
                     ProvocativeText = new List<string> { "sitting", "driving" }, SideEffectsText = new List<string> { "Headaches" } },
-                new Complaint { ComplaintText = "Left knee", Location = "Left", QualityText = new List<string> { "Dull" } }
+                new Complaint { ComplaintText = "Left knee", Location = "Left", QualityText = new List<string> { "Dull" } },
+                new Complaint { ComplaintText = "Neck pain", Location = "Right", ProvocativeText = new List<string> { "reading" } }
             };
             string text = Report(dto);
             InOrder(text, "Complaints", "Neck pain - Left Started On: 12/02\nSeverity: Severe\nWorse When: sitting, driving\nAdditional Effects: Headaches",
-                "Left knee\nQuality: Dull");
+                "Left knee\nQuality: Dull", "Neck pain - Right\nWorse When: reading");
             Assert.DoesNotContain("skip", text);
             Assert.DoesNotContain("Left knee - Left", text);
         }
