@@ -206,8 +206,6 @@ namespace ChiroIntakeHelpers
                 // add footers
                 AddFooters();
 
-                string FileName = DTO.Demographics.FirstName + DTO.Demographics.LastName + ".pdf";
-
                 // save this document
                 pdf.Save(mem);
 
@@ -290,7 +288,6 @@ namespace ChiroIntakeHelpers
             RectangleF RectForSection = rc;
             RectangleF contentSectionHeaderRect = rc;
             RectForSection.Width = rc.Width;
-            contentSectionHeaderRect.Width = contentSectionHeaderRect.Width;
             StringFormat sf3 = new StringFormat();
             sf3.LineAlignment = StringAlignment.Near;
             Pen bluePen2 = new Pen(Brushes.Gray, 0.1f);
@@ -344,7 +341,6 @@ namespace ChiroIntakeHelpers
         {
             string key;
             string value;
-            int rr;
 
             RectangleF RectForSection = rc;
             RectangleF TitleRect = rc;
@@ -425,7 +421,7 @@ namespace ChiroIntakeHelpers
 
                 pdf.DrawRectangle(bluePen2, ContentRec);
                 ContentRec.Inflate(-4, 0);
-                rr = pdf.DrawString(value, font, Brushes.Black, ContentRec, sf3);
+                pdf.DrawString(value, font, Brushes.Black, ContentRec, sf3);
                 ContentRec.Inflate(4, 0);
                 
 
@@ -656,9 +652,6 @@ namespace ChiroIntakeHelpers
             Font font = new Font("Arial", 7, FontStyle.Bold);
             StringFormat fmtFar = new StringFormat();
             fmtFar.Alignment = StringAlignment.Far;
-            StringFormat fmtTop = new StringFormat();
-            fmtTop.FormatFlags |= StringFormatFlags.DirectionVertical;
-            fmtTop.Alignment = StringAlignment.Center;
             for (int i = 0; i < pdf.Pages.Count; i++)
             {
                 pdf.CurrentPage = i;
@@ -669,9 +662,7 @@ namespace ChiroIntakeHelpers
                 var rcPage = rc4;
                 rcPage.Y = rcPage.Bottom + 6;
                 rcPage.Height = 12;
-                var rcRight = rc4;
-                rcRight.X = rc4.Right + 6;
-                string pp = String.Format("Page {0} of {1}", i + 1, pdf.Pages.Count); ;
+                string pp = String.Format("Page {0} of {1}", i + 1, pdf.Pages.Count);
                 pdf.DrawString(pp, font, Brushes.Gray, rcPage, fmtFar);
             }
         }
@@ -2028,8 +2019,6 @@ namespace ChiroIntakeHelpers
             Font font = new Font("Arial", 14, FontStyle.Bold); //use this for header font
             Font tableFont = new Font("Arial", 10);
 
-
-            var key = "";
             string[] interim = null;
             // Splitting with a string array makes the whole "~" the separator, and
             // StringSplitOptions.None keeps empty parts. A value with fewer than three parts makes
@@ -2049,11 +2038,6 @@ namespace ChiroIntakeHelpers
             rc = RenderTableHeader(font, rc, SectionHeader, rcPage);
             foreach (var item in SectionContent)
             {
-                key = item.Key.ToString();
-                if (key.IndexOf("skip") >= 0)
-                {
-                    key = " ";
-                }
                 if (item.Value != null)
                 {
                     // A null value sets interim to null, so the entry neither starts nor extends a
