@@ -359,7 +359,7 @@ namespace ChiroIntakeHelpers
             // row's bottom.
             foreach (var item in SectionContent)
             {
-                key = item.Key.ToString();
+                key = item.Key;
                 // LoadDictionaries appends "skip1" to "skip6" to complaint titles to keep
                 // continuation keys unique. Any key containing "skip" gets a blank title cell, so
                 // those lines read as part of the row above. Any other key that happens to contain
@@ -372,7 +372,7 @@ namespace ChiroIntakeHelpers
                 // A null value draws an empty value cell rather than failing.
                 if (item.Value != null)
                 {
-                    value = item.Value.ToString();
+                    value = item.Value;
                 }
                 else
                 {
@@ -934,12 +934,10 @@ namespace ChiroIntakeHelpers
                 // already contains the location. So "Neck pain" with location "Left" gives "Neck
                 // pain - Left", while "Left knee" with "Left" stays "Left knee". The value lists
                 // start date, frequency, severity and intensity on separate lines, skipping nulls.
-                foreach (var complaint in DTO.Complaints)
+                foreach (PatientWebService.Complaint compObj in DTO.Complaints)
                 {
                     string data = "";
                     string compText = "";
-                    PatientWebService.Complaint compObj = complaint;
-                    data = "";
 
                     if (compObj.Location != null)
                     {
@@ -2042,7 +2040,7 @@ namespace ChiroIntakeHelpers
                 {
                     // A null value sets interim to null, so the entry neither starts nor extends a
                     // row.
-                    interim = item.Value.ToString().Split(splitter, StringSplitOptions.None);
+                    interim = item.Value.Split(splitter, StringSplitOptions.None);
                 }
                 else
                 {
