@@ -290,7 +290,7 @@ namespace ChiroIntakeHelpers
             RectForSection.Width = rc.Width;
             StringFormat sf3 = new StringFormat();
             sf3.LineAlignment = StringAlignment.Near;
-            Pen bluePen2 = new Pen(Brushes.Gray, 0.1f);
+            Pen grayPen = new Pen(Brushes.Gray, 0.1f);
             // This Font constructor keeps the family and size, so the 10-point row font becomes
             // 10-point bold Arial.
             font = new Font(font, FontStyle.Bold);
@@ -312,7 +312,7 @@ namespace ChiroIntakeHelpers
                 contentSectionHeaderRect.Y = rc.Y;
             }
 
-            pdf.DrawRectangle(bluePen2, contentSectionHeaderRect);
+            pdf.DrawRectangle(grayPen, contentSectionHeaderRect);
             // Narrowing by 4 points on each side keeps the text off the border lines. The inflate
             // after drawing restores the rectangle's size.
             contentSectionHeaderRect.Inflate(-4, 0);
@@ -324,7 +324,7 @@ namespace ChiroIntakeHelpers
             contentSectionHeaderRect.Offset(0, RectForSection.Height);
 
             rc.Offset(0, RectForSection.Height);
-            bluePen2.Dispose();
+            grayPen.Dispose();
             return rc;
         }
 
@@ -337,7 +337,7 @@ namespace ChiroIntakeHelpers
         /// unchanged.
         /// </summary>
         private RectangleF RenderTableRow(Font font, Font hdrFont, RectangleF rcPage, RectangleF rc, 
-            Dictionary<string, string> SectionContent, string SectionHeader, bool bRightAlignTitle = false)
+            Dictionary<string, string> SectionContent, string SectionHeader, bool bIndentTitle = false)
         {
             string key;
             string value;
@@ -353,7 +353,7 @@ namespace ChiroIntakeHelpers
 
             StringFormat sf3 = new StringFormat();
             sf3.LineAlignment = StringAlignment.Near;
-            Pen bluePen2 = new Pen(Brushes.Gray, 0.1f);
+            Pen grayPen = new Pen(Brushes.Gray, 0.1f);
 
             // Rows are drawn in the dictionary's foreach order, each row's top being the previous
             // row's bottom.
@@ -410,16 +410,16 @@ namespace ChiroIntakeHelpers
                 // Set only by RenderFunctionalLimits, this prefixes the title with two tab
                 // characters to indent it under its group label. The tabs are added after the
                 // height was measured, so they do not count toward the row height.
-                if (bRightAlignTitle)
+                if (bIndentTitle)
                 {
                     key = "\t\t" + key;
                 }
-                pdf.DrawRectangle(bluePen2, TitleRect);
+                pdf.DrawRectangle(grayPen, TitleRect);
                 TitleRect.Inflate(-4, 0);
                 pdf.DrawString(key, font, Brushes.Black, TitleRect, sf3);
                 TitleRect.Inflate(4, 0);
 
-                pdf.DrawRectangle(bluePen2, ContentRec);
+                pdf.DrawRectangle(grayPen, ContentRec);
                 ContentRec.Inflate(-4, 0);
                 pdf.DrawString(value, font, Brushes.Black, ContentRec, sf3);
                 ContentRec.Inflate(4, 0);
@@ -434,7 +434,7 @@ namespace ChiroIntakeHelpers
                 rc.Offset(0, RectForSection.Height);
             }
 
-            bluePen2.Dispose();
+            grayPen.Dispose();
 
             return rc;
         }
@@ -656,14 +656,14 @@ namespace ChiroIntakeHelpers
             {
                 pdf.CurrentPage = i;
 
-                var rc4 = GetPageRect();
+                var rcPage = GetPageRect();
 
                 // add page/pages counter
-                var rcPage = rc4;
-                rcPage.Y = rcPage.Bottom + 6;
-                rcPage.Height = 12;
+                var rcFooter = rcPage;
+                rcFooter.Y = rcFooter.Bottom + 6;
+                rcFooter.Height = 12;
                 string pp = String.Format("Page {0} of {1}", i + 1, pdf.Pages.Count);
-                pdf.DrawString(pp, font, Brushes.Gray, rcPage, fmtFar);
+                pdf.DrawString(pp, font, Brushes.Gray, rcFooter, fmtFar);
             }
         }
         /// <summary>
